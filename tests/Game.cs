@@ -1,7 +1,11 @@
 using System;
 using System.IO;
+using System.Linq;
 using Example;
+using Freedom_Planet_2_Red_Star_Rings;
+using Freedom_Planet_2_Red_Star_Rings.CustomObjectScripts;
 using HarmonyLib;
+using UnityEngine;
 using Xunit;
 
 // The plug-in's state is static and its patches are global, so the tests run one at a time.
@@ -9,20 +13,25 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>
-    /// Loads the plug-in once for the whole run, from the placeholder bundle copied beside the
-    /// tests, which is the game root.
-    /// </summary>
     static class Game
     {
         static bool loaded;
 
+        /// <summary>
+        /// Loads the plug-in once for the whole run, from the placeholder bundle copied beside the
+        /// tests, which is the game root; each test starts with an empty save.
+        /// </summary>
         public static void Load()
         {
+            Plugin.save = new RedRingSave();
             if (loaded) return;
             loaded = true;
             Host.Load();
         }
+
+        public static int[] Digits(GameObject hud) => Enumerable.Range(0, 5).Select(i => hud.transform.GetChild(i).GetComponent<FPHudDigit>().digitValue).ToArray();
+
+        public static float Alpha(int ring) => GameObject.Find("Red Star Ring " + ring).GetComponent<SpriteRenderer>().color.a;
 
         public static int Postfixes(Type type, string method) => Harmony.GetPatchInfo(AccessTools.Method(type, method))?.Postfixes.Count ?? 0;
 
