@@ -2,8 +2,11 @@
 // game's, on the stand-ins in stubs/, and no more. The game root is the current folder.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using BepInEx.Bootstrap;
+using FP2Lib.Badge;
 using Freedom_Planet_2_Red_Star_Rings;
+using HarmonyLib;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -72,6 +75,40 @@ namespace Example
                     break;
                 case "show":
                     foreach (GameObject obj in SceneManager.GetActiveScene().GetRootGameObjects()) Show(obj.transform, "");
+                    break;
+                case "finish":
+                    new GameObject("Results Menu").AddComponent<FPResultsMenu>();
+                    Engine.Frame();
+                    break;
+                case "save":
+                    FPSaveManager.SaveToFile(int.Parse(words[1]));
+                    break;
+                case "load":
+                    FPSaveManager.LoadFromFile(int.Parse(words[1]));
+                    break;
+                case "delete":
+                    FPSaveManager.DeleteFile(int.Parse(words[1]));
+                    break;
+                case "classic":
+                    SceneManager.LoadScene("MenuClassic");
+                    MenuClassic classic = new GameObject("Classic Menu").AddComponent<MenuClassic>();
+                    classic.stages = new[] { new MenuClassicTile { stageID = int.Parse(words[1]), hub = words.Contains("hub") } };
+                    Engine.Frame();
+                    break;
+                case "map":
+                    SceneManager.LoadScene("MenuWorldMap");
+                    MenuWorldMap map = new GameObject("World Map").AddComponent<MenuWorldMap>();
+                    FPMapLocation location = new FPMapLocation { type = (FPMapLocationType)Enum.Parse(typeof(FPMapLocationType), words[2]) };
+                    location.pointers.stageID = int.Parse(words[1]);
+                    location.requirements.self = int.Parse(words[3]);
+                    Traverse.Create(map).Field("renderedMap").SetValue(new[] { new FPMap { locations = new[] { location } } });
+                    Engine.Frame();
+                    break;
+                case "flag":
+                    FPSaveManager.storyFlag[int.Parse(words[1])] = int.Parse(words[2]);
+                    break;
+                case "badges":
+                    foreach (BadgeHandler.Badge badge in BadgeHandler.Badges.Values.Where(b => b.unlocked)) Console.WriteLine(badge.name);
                     break;
                 default:
                     Console.WriteLine("Unknown command: " + line);

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using Example;
+using FP2Lib.Badge;
 using Freedom_Planet_2_Red_Star_Rings;
 using Freedom_Planet_2_Red_Star_Rings.CustomObjectScripts;
 using HarmonyLib;
@@ -19,17 +20,20 @@ namespace Tests
 
         /// <summary>
         /// Loads the plug-in once for the whole run, from the placeholder bundle copied beside the
-        /// tests, which is the game root; each test starts with an empty save.
+        /// tests, which is the game root; each test starts with an empty save and no badge unlocked.
         /// </summary>
         public static void Load()
         {
             Plugin.save = new RedRingSave();
+            foreach (BadgeHandler.Badge badge in BadgeHandler.Badges.Values) badge.unlocked = false;
             if (loaded) return;
             loaded = true;
             Host.Load();
         }
 
         public static int[] Digits(GameObject hud) => Enumerable.Range(0, 5).Select(i => hud.transform.GetChild(i).GetComponent<FPHudDigit>().digitValue).ToArray();
+
+        public static string[] Unlocked() => BadgeHandler.Badges.Values.Where(b => b.unlocked).Select(b => b.name).ToArray();
 
         public static float Alpha(int ring) => GameObject.Find("Red Star Ring " + ring).GetComponent<SpriteRenderer>().color.a;
 

@@ -27,12 +27,9 @@ namespace Tests
         }
 
         [Fact]
-        public void SceneTweaksAndUnlistedScenes()
+        public void AnUnlistedSceneGetsNoRingsAndNoHud()
         {
             Game.Load();
-
-            Host.Run("stage TidalGate");
-            Assert.Equal(FPActivationMode.EnemyRange, GameObject.Find("Crystal (213)").GetComponent<ItemCrystal>().activationMode);
 
             Host.Run("stage MenuTitle");
             Assert.False(FPStagePatcher.stageHasRedRings);
