@@ -1,6 +1,6 @@
 // Stand-in for the game's own types (the game is a host that is not here): the members that the
-// plug-in uses and the methods that its patches name. The methods that the host calls directly
-// are kept from inlining, so that their patches run.
+// plug-in uses and the methods that its patches name. The patched methods that are called
+// directly, not as engine messages, are kept from inlining, so that their patches run.
 using System.IO;
 using System.Collections.Generic;
 using System.Reflection;
