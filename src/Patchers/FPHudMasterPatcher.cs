@@ -22,7 +22,7 @@ namespace Freedom_Planet_2_Red_Star_Rings.Patchers
                 // Parenting to the timer panel with zero local offset makes the rings follow the
                 // timer's position.
                 redRingHud.transform.parent = ___timerPanel.transform;
-                redRingHud.transform.localPosition = new Vector3(0, 0, 0);
+                redRingHud.transform.localPosition = Vector3.zero;
 
                 // Child i of the prefab is taken to be the digit for ring i, so child order must
                 // match the ring indices.
