@@ -67,8 +67,8 @@ namespace Freedom_Planet_2_Red_Star_Rings.CustomObjectScripts
                     state = State_Collected;
 
                     // Change animation to perma sparkle and make spriterenderer invisible
-                    smallSparkle.gameObject.SetActive(true);
-                    largeSparkle.gameObject.SetActive(true);
+                    smallSparkle.SetActive(true);
+                    largeSparkle.SetActive(true);
                     // Only the ring sprite is hidden; the object stays alive so the sparkle
                     // animation can play.
                     gameObject.GetComponent<SpriteRenderer>().enabled = false;
