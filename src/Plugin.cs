@@ -53,7 +53,7 @@ namespace Freedom_Planet_2_Red_Star_Rings
             }
             redRingAssetBundle = AssetBundle.LoadFromFile(Paths.GameRootPath + @"\mod_overrides\redrings.assets");
             // Lists every asset name at debug level so a misnamed sprite or prefab can be spotted.
-            foreach (string debug in redRingAssetBundle.GetAllAssetNames()) consoleLog.LogDebug(debug);
+            foreach (string assetName in redRingAssetBundle.GetAllAssetNames()) consoleLog.LogDebug(assetName);
 
             // Register Badges
             BadgeHandler.RegisterBadge("cyrolix.badge_redrings_prologue",      "Red Ring Hunter 1", "Collect all the Red Star Rings in the prologue.", redRingAssetBundle.LoadAsset<Sprite>("badge_silver1"), FPBadgeType.CHALLENGE, FPBadgeVisible.LOCKED);

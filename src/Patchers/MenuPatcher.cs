@@ -30,10 +30,10 @@ namespace Freedom_Planet_2_Red_Star_Rings.Patchers {
         /// Parents a fresh copy of the "Hud Red Rings" prefab under the menu's record text so it
         /// moves and is destroyed with that menu.
         /// </summary>
-        static void SpawnHUD(Transform parentPosition)
+        static void SpawnHUD(Transform parent)
         {
             redRingHud = UnityEngine.Object.Instantiate(Plugin.redRingAssetBundle.LoadAsset<GameObject>("Hud Red Rings"));
-            redRingHud.transform.parent = parentPosition;
+            redRingHud.transform.parent = parent;
             // Local offset from the record text, in the parent's units.
             redRingHud.transform.localPosition = new Vector3(-540, 34, 4);
         }
