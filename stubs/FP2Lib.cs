@@ -38,16 +38,6 @@ namespace FP2Lib.Badge
     }
 }
 
-namespace FP2Lib.Stage
-{
-    /// <summary>
-    /// The library's stage tools; the plug-in names the namespace and calls none of them.
-    /// </summary>
-    public static class StageHandler
-    {
-    }
-}
-
 namespace FP2Lib.Tools
 {
     public static class GameInfo

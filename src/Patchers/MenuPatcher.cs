@@ -1,5 +1,4 @@
 using FP2Lib.Badge;
-using FP2Lib.Stage;
 using HarmonyLib;
 using System;
 using System.Linq;
